@@ -1,9 +1,9 @@
 using Core.Utils;
-using UI;
+using TankWars.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class StartScreen : UI.Screen
+public class StartScreen : TankWars.UI.Screen
 {
 	[SerializeField]
 	private InputField m_input;
@@ -31,5 +31,6 @@ public class StartScreen : UI.Screen
 	public void OnPlayPressed()
 	{
 		TankWarsScreenManager.ReplaceScreen(ScreenID.GAMEPLAY_SCREEN, false);
+		GameEvents.SendStartGameEvent();
 	}
 }

@@ -1,6 +1,6 @@
 using Core.Utils;
 using System.Collections.Generic;
-using UI;
+using TankWars.UI;
 using UnityEngine;
 
 public class TankManager : MonoSingleton<TankManager>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using TankWars.Core.Utils;
+using Core.Utils;
 
 /// <summary>
 /// Trigger callbacks are empty, so entering or leaving does nothing.

@@ -1,0 +1,24 @@
+namespace Core.Utils
+{
+	public abstract class MonoSingleton<T> : BaseBehaviour where T : MonoSingleton<T>
+	{
+		public static T Instance { get; private set; }
+
+		protected override void Awake()
+		{
+			base.Awake();
+			Instance = (T)this;
+		}
+
+		/// <summary>
+		/// Init runs at Start, once every object of the scene has had its Awake.
+		/// </summary>
+		protected override void Start()
+		{
+			base.Start();
+			Init();
+		}
+
+		protected abstract void Init();
+	}
+}

@@ -1,0 +1,8 @@
+using Core.Utils;
+
+namespace TankWars.UI
+{
+	public class Screen : BaseBehaviour
+	{
+	}
+}
