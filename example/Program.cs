@@ -10,17 +10,13 @@ using UnityEngine.UI;
 using static System.Console;
 using Screen = TankWars.UI.Screen;
 
-/// <summary>
-/// The host's part: builds the scene and prefabs that Unity would load, then plays a round
-/// through the game's own code.
-/// </summary>
+// The host's part: builds the scene and prefabs that Unity would load, then plays a round
+// through the game's own code.
 public static class Program
 {
 	public const float FRAME = 0.02f;
 
-	/// <summary>
-	/// Builds the scene; returns the player and the death zone's trigger.
-	/// </summary>
+	// Builds the scene; returns the player and the death zone's trigger.
 	public static (PlayerTank player, Collider deathZone) BuildScene()
 	{
 		GameObject start = Inactive("StartScreen");
@@ -60,9 +56,7 @@ public static class Program
 		return (player, deathZone.GetComponent<Collider>());
 	}
 
-	/// <summary>
-	/// An A/B test cell whose option prefab carries its background and label.
-	/// </summary>
+	// An A/B test cell whose option prefab carries its background and label.
 	public static ABTestSelectionCell BuildABTestCell()
 	{
 		GameObject option = Inactive("ABTestOption");
@@ -94,9 +88,7 @@ public static class Program
 		return go.AddComponent<Cube>();
 	}
 
-	/// <summary>
-	/// A level picture from text rows, top row first: '#' wall, ' ' empty, 'S' spawn, '.' floor.
-	/// </summary>
+	// A level picture from text rows, top row first: '#' wall, ' ' empty, 'S' spawn, '.' floor.
 	static Sprite Pattern(params string[] rows)
 	{
 		Color spawn = new Color(128 / 255.0f, 128 / 255.0f, 128 / 255.0f);
@@ -106,9 +98,7 @@ public static class Program
 		return Sprite.Create(texture);
 	}
 
-	/// <summary>
-	/// Prefabs are inactive objects that are only copied; scene objects wake once their fields are set.
-	/// </summary>
+	// Prefabs are inactive objects that are only copied; scene objects wake once their fields are set.
 	static GameObject Inactive(string name)
 	{
 		GameObject go = new GameObject(name);
@@ -123,20 +113,18 @@ public static class Program
 		return component;
 	}
 
-	/// <summary>
-	/// Adds a component and sets its serialized fields by name, as Unity's scene loader does.
-	/// </summary>
+	// Adds a component and sets its serialized fields by name, as Unity's scene loader does.
 	static T With<T>(GameObject go, params object[] fields) where T : Component, new()
 	{
 		T component = go.AddComponent<T>();
 		for (int i = 0; i < fields.Length; i += 2)
 		{
-			System.Type type = component.GetType();
-			while (type.GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null)
+			FieldInfo field = null;
+			for (System.Type type = typeof(T); field == null; type = type.BaseType)
 			{
-				type = type.BaseType;
+				field = type.GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			}
-			type.GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, fields[i + 1]);
+			field.SetValue(component, fields[i + 1]);
 		}
 		return component;
 	}
@@ -166,7 +154,7 @@ public static class Program
 			Engine.Frame(FRAME);
 		}
 		Input.SetAxis("Vertical", 0.0f);
-		WriteLine("Vertical held for 25 frames: the player drives from " + from + " to " + player.transform.position);
+		WriteLine("Vertical held 25 frames: the player drives from " + from + " to " + player.transform.position);
 
 		Input.PressButton("Fire1");
 		Engine.Frame(FRAME);
@@ -185,7 +173,7 @@ public static class Program
 
 		shell.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = tanks[1].gameObject });
 		tanks[1].gameObject.SendMessage("OnTriggerEnter", deathZone);
-		WriteLine("The shell hits " + tanks[1].gameObject.name + ", which falls into the death zone: the player grows to level " + player.level + ", scale " + player.transform.localScale);
+		WriteLine("The shell hits " + tanks[1].gameObject.name + ", which falls into the death zone: the player grows to level " + player.level);
 		tanks[2].gameObject.SendMessage("OnTriggerEnter", deathZone);
 		Engine.Frame(FRAME);
 		WriteLine(tanks[2].gameObject.name + " falls in too: round won, " + Object.FindObjectOfType<Screen>().gameObject.name + " shown, level " + PlayerPrefs.GetInt("level") + " saved");

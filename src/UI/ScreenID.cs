@@ -1,8 +1,5 @@
 namespace TankWars.UI
 {
-	/// <summary>
-	/// Each value indexes TankWarsScreenManager.ScreenNames.
-	/// </summary>
 	public enum ScreenID
 	{
 		START_SCREEN = 1,

@@ -40,9 +40,7 @@ namespace EvrarioRequests
 {
 	public static class GDPR
 	{
-		/// <summary>
-		/// Stand-in only: the records the backend has stored.
-		/// </summary>
+		// Stand-in only: the records the backend has stored.
 		public static List<GDPRConsentRecord.Element> stored = new List<GDPRConsentRecord.Element>();
 
 		public class GDPROptions

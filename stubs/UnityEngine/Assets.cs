@@ -52,9 +52,7 @@ namespace UnityEngine
 	{
 		private static Dictionary<string, Object> s_assets = new Dictionary<string, Object>();
 
-		/// <summary>
-		/// Stand-in only: the host registers what Unity would find under a Resources folder.
-		/// </summary>
+		// Stand-in only: the host registers what Unity would find under a Resources folder.
 		public static void Add(string path, Object asset)
 		{
 			s_assets[path] = asset;
@@ -102,17 +100,13 @@ namespace UnityEngine
 			return s_buttons.Contains(buttonName);
 		}
 
-		/// <summary>
-		/// Stand-in only: the device holds an axis at a value until it is set again.
-		/// </summary>
+		// Stand-in only: the device holds an axis at a value until it is set again.
 		public static void SetAxis(string axisName, float value)
 		{
 			axes[axisName] = value;
 		}
 
-		/// <summary>
-		/// Stand-in only: the device presses a button for the next frame.
-		/// </summary>
+		// Stand-in only: the device presses a button for the next frame.
 		public static void PressButton(string buttonName)
 		{
 			s_buttons.Add(buttonName);

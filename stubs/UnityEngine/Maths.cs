@@ -31,12 +31,12 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
-		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
-		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
+		public static readonly Vector3 zero = new Vector3(0, 0, 0);
+		public static readonly Vector3 one = new Vector3(1, 1, 1);
+		public static readonly Vector3 up = new Vector3(0, 1, 0);
+		public static readonly Vector3 down = new Vector3(0, -1, 0);
+		public static readonly Vector3 forward = new Vector3(0, 0, 1);
+		public static readonly Vector3 right = new Vector3(1, 0, 0);
 
 		public float this[int index] { get { return index == 0 ? x : index == 1 ? y : z; } }
 		public float magnitude { get { return (float)System.Math.Sqrt(Dot(this, this)); } }
@@ -103,9 +103,9 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public static Color white { get { return new Color(1, 1, 1); } }
-		public static Color green { get { return new Color(0, 1, 0); } }
-		public static Color magenta { get { return new Color(1, 0, 1); } }
+		public static readonly Color white = new Color(1, 1, 1);
+		public static readonly Color green = new Color(0, 1, 0);
+		public static readonly Color magenta = new Color(1, 0, 1);
 	}
 
 	public static class ColorUtility

@@ -45,7 +45,6 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public float distance;
 		public Collider collider;
 	}
 
@@ -53,7 +52,7 @@ namespace UnityEngine
 	{
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
-			hitInfo = new RaycastHit { distance = float.MaxValue };
+			hitInfo = new RaycastHit();
 			foreach (Collider collider in Object.FindObjectsOfType<Collider>())
 			{
 				if (!collider.enabled || (layerMask & 1 << collider.gameObject.layer) == 0)
@@ -77,12 +76,13 @@ namespace UnityEngine
 					near = System.Math.Max(near, System.Math.Min(t1, t2));
 					far = System.Math.Min(far, System.Math.Max(t1, t2));
 				}
-				if (near <= far && near < hitInfo.distance)
+				if (near <= far)
 				{
-					hitInfo = new RaycastHit { distance = near, collider = collider };
+					hitInfo.collider = collider;
+					return true;
 				}
 			}
-			return hitInfo.collider != null;
+			return false;
 		}
 	}
 

@@ -16,9 +16,6 @@ namespace Core.Utils
 			}
 		}
 
-		/// <summary>
-		/// Removes and returns the last item.
-		/// </summary>
 		public static T Pop<T>(this List<T> list)
 		{
 			T item = list[list.Count - 1];

@@ -10,9 +10,6 @@ namespace Core.Utils
 			Instance = (T)this;
 		}
 
-		/// <summary>
-		/// Init runs at Start, once every object of the scene has had its Awake.
-		/// </summary>
 		protected override void Start()
 		{
 			base.Start();
