@@ -16,7 +16,6 @@ namespace UnityEngine
 		public float drag;
 		public float angularDrag;
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
@@ -26,9 +25,9 @@ namespace UnityEngine
 			velocity += force / mass * (mode == ForceMode.Force ? Time.deltaTime : 1.0f);
 		}
 
+		// Nothing turns: rotation is not simulated.
 		public void AddTorque(Vector3 torque)
 		{
-			angularVelocity += torque / mass * Time.deltaTime;
 		}
 	}
 
