@@ -35,6 +35,12 @@ public class ShellManager : MonoSingleton<ShellManager>
 		GameEvents.ShellCollected += ShellCollected;
 	}
 
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		GameEvents.ShellCollected -= ShellCollected;
+	}
+
 	private void CreateShellCollectable()
 	{
 		ShellCollectable shell = Instantiate(m_shellPrefab, transform, false);

@@ -31,6 +31,7 @@ public class Tank : BaseBehaviour, System.IComparable<Tank>
 	public Tank lastHit { get { return m_lastHit; } }
 
 	private Tank m_player;
+	private float m_playerHitTime;
 
 	private float m_level;
 	/// <summary>
@@ -57,14 +58,18 @@ public class Tank : BaseBehaviour, System.IComparable<Tank>
 		if(m_lastHit.IsPlayer())
 		{
 			m_player = lastHit;
-			StartCoroutine(ClearPlayer());
+			m_playerHitTime = Time.time;
+			StartCoroutine(ClearPlayer(m_playerHitTime));
 		}
 	}
 
-	IEnumerator ClearPlayer()
+	IEnumerator ClearPlayer(float hitTime)
 	{
 		yield return new WaitForSeconds(3.0f);
-		m_player = null;
+		if (hitTime == m_playerHitTime)
+		{
+			m_player = null;
+		}
 	}
 
 	public virtual void SizeUp(Tank tank)
@@ -108,6 +113,8 @@ public class Tank : BaseBehaviour, System.IComparable<Tank>
 	protected virtual void ResetGame()
 	{
 		m_level = 0;
+		m_lastHit = null;
+		m_player = null;
 		m_started = false;
 		m_dead = false;
 		m_fired = false;

@@ -23,6 +23,13 @@ public class TankManager : MonoSingleton<TankManager>
 		GameEvents.PlayerDeath += PlayerDeath;
 	}
 
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		GameEvents.StartGame -= StartGame;
+		GameEvents.PlayerDeath -= PlayerDeath;
+	}
+
 	void StartGame()
 	{
 		m_activeTanks = m_tanks.Count;

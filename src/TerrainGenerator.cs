@@ -121,7 +121,7 @@ public class TerrainGenerator : MonoSingleton<TerrainGenerator>
 				else if (code == "808080") //Spawn point
 				{
 					// Spawn cells are floor cubes that take the material for "000000".
-					m_spawnPoints.Add(new Vector3(x, CUBE_SIZE, z));
+					m_spawnPoints.Add(new Vector3(x + CUBE_SIZE, CUBE_SIZE, z));
 					code = "000000";
 				}
 
@@ -161,6 +161,7 @@ public class TerrainGenerator : MonoSingleton<TerrainGenerator>
 			// this loop.
 			if (transform.GetChild(i).gameObject.tag == "Cube")
 			{
+				transform.GetChild(i).gameObject.SetActive(false);
 				Destroy(transform.GetChild(i).gameObject);
 			}
 		}
@@ -191,9 +192,9 @@ public class TerrainGenerator : MonoSingleton<TerrainGenerator>
 		m_navMeshSurface.transform.localScale = new Vector3((m_size.x - 2) * CUBE_SIZE,
 			1.0f, (m_size.y - 2) * CUBE_SIZE);
 
-		m_navMeshSurface.BuildNavMesh();
-
 		GenerateTerrain(index);
+
+		m_navMeshSurface.BuildNavMesh();
 	}
 
 	public Vector2 GetSize()

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Core.Ads;
 using Core.Events;
 using EvrarioRequests;
@@ -23,10 +22,6 @@ public class GameTests
 		Engine.Clear();
 		PlayerPrefs.DeleteAll();
 		TankWarsScreenManager.SeasonalScreenNames = new string[12];
-		foreach (FieldInfo listeners in typeof(GameEvents).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-		{
-			listeners.SetValue(null, null);
-		}
 		(m_player, m_deathZone) = Program.BuildScene();
 	}
 
@@ -194,6 +189,8 @@ public class GameTests
 		Assert.Equal(new[] { 1.5f, 1.75f }, new[] { m_player.level, tanks[1].level });
 
 		GameEvents.SendResetGameEvent();
+		Fall(tanks[2]);
+		Assert.Equal(1.0f, tanks[1].level);
 		shell.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = tanks[1].gameObject });
 		Fall(tanks[1]);
 		Assert.Equal(1.5f, m_player.level);

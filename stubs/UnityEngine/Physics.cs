@@ -12,7 +12,6 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public float mass = 1.0f;
 		public float drag;
 		public float angularDrag;
 		public Vector3 velocity;
@@ -22,7 +21,7 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
-			velocity += force / mass * (mode == ForceMode.Force ? Time.deltaTime : 1.0f);
+			velocity += force * (mode == ForceMode.Force ? Time.deltaTime : 1.0f);
 		}
 
 		// Nothing turns: rotation is not simulated.
@@ -44,7 +43,6 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Collider collider;
 	}
 
 	public static class Physics
@@ -77,7 +75,6 @@ namespace UnityEngine
 				}
 				if (near <= far)
 				{
-					hitInfo.collider = collider;
 					return true;
 				}
 			}
