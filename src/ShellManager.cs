@@ -72,10 +72,10 @@ public class ShellManager : MonoSingleton<ShellManager>
 		ShellCollectable shell = null;
 		for (int i = 0; i < m_shells.Count; i++)
 		{
-			var diff = Vector3.Distance(tank.transform.position, m_shells[i].transform.position);
-			if (diff < shortestDist)
+			var dist = Vector3.Distance(tank.transform.position, m_shells[i].transform.position);
+			if (dist < shortestDist)
 			{
-				shortestDist = diff;
+				shortestDist = dist;
 				shell = m_shells[i];
 			}
 		}
