@@ -29,7 +29,7 @@ public static class TankWarsScreenManager
     /// A non-null entry overrides the matching ScreenNames entry, letting a seasonal variant
     /// replace the default screen.
     /// </summary>
-    public static string[] SeasonalScreenNames = new string[12];
+    public static string[] SeasonalScreenNames = new string[ScreenNames.Length];
 
     public static Screen PushScreen(ScreenID screen, bool pushBehind = false)
     {
